@@ -24,17 +24,19 @@ namespace BELMEREL
         #region 方法部分
         /// <summary>
         /// Endpoint for the 悠技 calls. GetYJInfo posts here, and the "YJ" style adds the
-        /// Authorization and cache-control headers.
+        /// Authorization and cache-control headers. The YJ_URL setting, when set, replaces it.
         /// </summary>
-        public static string Url= @"http://203.0.113.10:3526/api/ds/v1/receive/subscribe";
+        public static string Url= Environment.GetEnvironmentVariable("YJ_URL") ?? @"http://203.0.113.10:3526/api/ds/v1/receive/subscribe";
         /// <summary>
         /// Prompts for one command line and hands it to GetMothed. Every handler calls Read again
-        /// when it finishes, so the session continues by recursion rather than by a loop.
+        /// when it finishes, so the session continues by recursion rather than by a loop. At the
+        /// end of input it returns, and the nested chain unwinds.
         /// </summary>
         public static void Read()
         {
             Console.Write("(base)  dj|:apitools mac$ ");
             string request = Console.ReadLine();
+            if (request == null) return;
             GetMothed(request);
         }
 
@@ -48,8 +50,8 @@ namespace BELMEREL
         {
           
 
-            // The menu branch does not return. When the nested Read chain ends, control falls
-            // through to the "|A" check below.
+            // The menu and command tests form one chain, so a handled line prints nothing more
+            // when the nested Read chain unwinds.
             if (request =="|s")
             {
                 
@@ -62,7 +64,7 @@ namespace BELMEREL
                 Read();
             }
 
-            if (request == "|A")
+            else if (request == "|A")
             {
                 Console.Write("A:海渤--提单号查询  参数:BillNo \n");
                 Console.Write("B:海渤--箱号查询  参数:ContainerNo \n");
@@ -132,72 +134,72 @@ namespace BELMEREL
                         HBAPI.GetHBBillInfo(Request1);
                     }
 
-                    if (tolls == "B")
+                    else if (tolls == "B")
                     {
                         HBAPI.GetContainerInfo(Request1);
                     }
-                    if (tolls == "C")
+                    else if (tolls == "C")
                     {
                         HBAPI.GetShipInfo(Request1, Request2);
                     }
 
                     ///宁康
 
-                    if (tolls == "D")
+                    else if (tolls == "D")
                     {
                         NKAPI.GetContainerSize();
                     }
-                    if (tolls == "E")
+                    else if (tolls == "E")
                     {
                         NKAPI.GetContainerKinds();
                     }
                     // The 放箱公司 lookup needs a fresh auth token first. GetFXCompany then trades
                     // that token for a sub-token for provider "8508".
-                    if (tolls == "F")
+                    else if (tolls == "F")
                     {
                         Token = NKAPI.GetToken();
                         NKAPI.GetFXCompany(Token, "8508");
                     }
-                    if (tolls == "G")
+                    else if (tolls == "G")
                     {
                         Token = NKAPI.GetToken();
                         NKAPI.GetCompany(Token);
                     }
-                    if (tolls == "H")
+                    else if (tolls == "H")
                     {
                         // Request4 holds the box list in the "countxKKSS" form that CreateOrder
                         // parses, for example "2xGP40".
                         NKAPI.CreateOrder(Request1, Request2, Request3, Request4);
                     }
                     // / 悠技API
-                    if (tolls == "I")
+                    else if (tolls == "I")
                     {
                         // The 悠技 commands differ only in the serviceName sent. Request1..Request4
                         // map to billNo, vslName, voyage and messageId in GetYJInfo.
                         string Mothed = "getExPreNewBillInfo";
                         GetReponse(Mothed,Request1,Request2,Request3,Request4);
                     }
-                        if (tolls == "J")
+                        else if (tolls == "J")
                     {
                         string Mothed = "getExPreNewBillDetail";
                         GetReponse(Mothed, Request1, Request2, Request3, Request4);
                     }
-                    if (tolls == "K")
+                    else if (tolls == "K")
                     {
                         string Mothed = "getImPackingBillInfo";
                         GetReponse(Mothed, Request1, Request2, Request3, Request4);
                     }
-                    if (tolls == "L")
+                    else if (tolls == "L")
                     {
                         string Mothed = "getExPreNewBillInfo";
                         GetReponse(Mothed, Request1, Request2, Request3, Request4);
                     }
-                    if (tolls == "M")
+                    else if (tolls == "M")
                     {
                         string Mothed = "getMinatoInfo";
                         GetReponse(Mothed, Request1, Request2, Request3, Request4);
                     }
-                    if (tolls == "N")
+                    else if (tolls == "N")
                     {
                         string Mothed = "出口海关放行"; ;
                         GetReponse(Mothed, Request1, Request2, Request3, Request4);
@@ -249,7 +251,7 @@ namespace BELMEREL
             /// </summary>
             private static string CUSTOMER = "YOUR_CUSTOMER_CODE";
             private static string keyid = "YOUR_KEY_ID";
-            private static string url = "http://trans.partner-one.example:8011/api/General/PostSDW";
+            private static string url = Environment.GetEnvironmentVariable("HB_URL") ?? "http://trans.partner-one.example:8011/api/General/PostSDW";
             /// <summary>
             /// Built once, when the class is first used, from url, CUSTOMER and keyid.
             /// </summary>
@@ -334,7 +336,7 @@ namespace BELMEREL
         /// </summary>
         public class NKAPI
         {
-            private static string url = "http://203.0.113.20:8083/api/v2";
+            private static string url = Environment.GetEnvironmentVariable("NK_URL") ?? "http://203.0.113.20:8083/api/v2";
 
             /// <summary>
             /// Gets a token and then lists the companies for it. GetCompany ends by returning to
@@ -476,8 +478,8 @@ namespace BELMEREL
             /// <summary>
             /// Creates an export order. Request1 is the bill number, Request2 the vessel, Request3
             /// the voyage, and Request4 the box list. The FX company id "83" and provider "8508"
-            /// are fixed. Nothing is sent when Request1 is empty. The response is split on '|' but
-            /// not printed, and the method does not call Read.
+            /// are fixed. Nothing is sent when Request1 is empty. The response is printed, and the
+            /// method ends by calling Read.
             /// </summary>
             public static void CreateOrder(string Request1, string Request2, string Request3, string Request4)
             {
@@ -504,8 +506,8 @@ namespace BELMEREL
                     // Box entries are joined by '&', and each has the form count 'x' kind(2 chars)
                     // size(2 chars). For example, "2xGP40&1xHQ45" gives {2,GP,40} and {1,HQ,45}.
                     // Each entry needs at least four characters after 'x', or Substring throws. An
-                    // empty Request4 still yields one entry "".
-                    string[] Res = Request4.Split('&');
+                    // empty Request4 yields no entry, and typeCountPairs stays empty.
+                    string[] Res = Request4.Split('&', StringSplitOptions.RemoveEmptyEntries);
                     string[] Res1;
                     string Count = "";
                     string Type = "";
@@ -540,10 +542,11 @@ namespace BELMEREL
 
                     string strUrl = url + "/authContexts/" + Token + "/stubContexts/" + subToken + "/truck/candidateFxCompanies/" + toys + "/exportFxOrders/public";
                     string strRes = CreatePostHttpResponse1(strUrl, jsonRequest.ToString(), "POST");   //接口返回值
-                    string[] ResStr = strRes.Split('|');
+                    Console.Write(strRes + "\n");
 
 
                 }
+                Read();
             }
 
 
