@@ -373,8 +373,8 @@ namespace BELMEREL
                 string strRes = CreatePostHttpResponse1(strUrl, jsonRequest.ToString(), "POST");   //接口返回值
 
                 // The null and empty checks are done together: a null body becomes "" and is
-                // compared with "".
-                if ((strRes ?? "") != "".Trim())
+                // compared with "". An "N|" error text is not parsed, and the token stays "".
+                if ((strRes ?? "") != "".Trim() && !strRes.StartsWith("N|"))
                 {
                     JObject jsonObject = JObject.Parse(strRes);
                     token = jsonObject["token"].ToString();  //获取token
@@ -418,7 +418,7 @@ namespace BELMEREL
 
                 string strRes = CreatePostHttpResponse1(strUrl, jsonRequest.ToString(), "POST");   //接口返回值
 
-                if ((strRes ?? "") != "".Trim())
+                if ((strRes ?? "") != "".Trim() && !strRes.StartsWith("N|"))
                 {
                     JObject jsonObject = JObject.Parse(strRes);
                     subToken = jsonObject["token"].ToString();  //获取token
@@ -505,8 +505,9 @@ namespace BELMEREL
 
                     // Box entries are joined by '&', and each has the form count 'x' kind(2 chars)
                     // size(2 chars). For example, "2xGP40&1xHQ45" gives {2,GP,40} and {1,HQ,45}.
-                    // Each entry needs at least four characters after 'x', or Substring throws. An
-                    // empty Request4 yields no entry, and typeCountPairs stays empty.
+                    // An entry without four characters after 'x' is refused with the parameter
+                    // error, and no order is sent. An empty Request4 yields no entry, and
+                    // typeCountPairs stays empty.
                     string[] Res = Request4.Split('&', StringSplitOptions.RemoveEmptyEntries);
                     string[] Res1;
                     string Count = "";
@@ -519,6 +520,12 @@ namespace BELMEREL
                         {
                             _Request4 = Res[i];
                             Res1 = _Request4.Split('x');
+                            if (Res1.Length < 2 || Res1[1].Length < 4)
+                            {
+                                Console.Write("参数错误,请重新输入 \n");
+                                Read();
+                                return;
+                            }
                             Count = Res1[0];
                             Type = Res1[1].Substring(0, 2);
                             Size = Res1[1].Substring(2, 2);

@@ -54,10 +54,12 @@ namespace BELMEREL.Tests
         [Fact]
         public void NoServerPrintsTheErrorAndShowsThePromptAgain()
         {
-            var env = new Dictionary<string, string> { ["HB_URL"] = "http://127.0.0.1:" + StubFixture.FreePort() + "/api/General/PostSDW" };
-            string[] answers = Session.Run("x/a/BL001\n|s\n", env);
+            string host = "http://127.0.0.1:" + StubFixture.FreePort();
+            var env = new Dictionary<string, string> { ["HB_URL"] = host + "/api/General/PostSDW", ["NK_URL"] = host + "/api/v2" };
+            string[] answers = Session.Run("x/a/BL001\nx/h/BL001/VSL1/V01/2xGP40\n|s\n", env);
             Assert.StartsWith("N|", answers[0]);
-            Assert.StartsWith("A:海渤", answers[1]);
+            Assert.StartsWith("N|", answers[1]);
+            Assert.StartsWith("A:海渤", answers[2]);
         }
 
         [Fact]
@@ -91,6 +93,7 @@ namespace BELMEREL.Tests
             Assert.Empty(billOnly["typeCountPairs"]);
             Assert.NotEqual((string)order["id"], (string)billOnly["id"]);
             Assert.Equal("", answers[2]);
+            Assert.Equal(new[] { Session.Wrong, "" }, Session.Run("x/h/BL003/VSL2/V07/2GP40\n", stub.Env));
         }
 
         [Fact]
