@@ -191,7 +191,7 @@ namespace BELMEREL
                     }
                     else if (tolls == "L")
                     {
-                        string Mothed = "getExPreNewBillInfo";
+                        string Mothed = "出口海关放行";
                         GetReponse(Mothed, Request1, Request2, Request3, Request4);
                     }
                     else if (tolls == "M")

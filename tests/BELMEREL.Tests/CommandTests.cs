@@ -104,7 +104,7 @@ namespace BELMEREL.Tests
             Assert.Equal(2, (int)data[0][0]["ctnrCount"]);
             Assert.Equal("机械配件", (string)data[1][0]["goods"]);
             Assert.Equal("2026-12-01 08:30", (string)data[2][0]["arriveTime"]);
-            Assert.True(JToken.DeepEquals(data[0], data[3]));
+            Assert.Equal("已放行", (string)data[3][0]["releaseStatus"]);
             Assert.Equal("A01-02-03", (string)data[4][0]["yardPosition"]);
             Assert.Equal("已放行", (string)data[5][0]["releaseStatus"]);
             Assert.Empty(data[6]);
