@@ -250,7 +250,7 @@ namespace BELMEREL
             /// These values make up the query string of strUrl, which every 海渤 request posts to.
             /// </summary>
             private static string CUSTOMER = "YOUR_CUSTOMER_CODE";
-            private static string keyid = "YOUR_KEY_ID";
+            private static string keyid = Environment.GetEnvironmentVariable("HB_KEYID") ?? "YOUR_KEY_ID";
             private static string url = Environment.GetEnvironmentVariable("HB_URL") ?? "http://trans.partner-one.example:8011/api/General/PostSDW";
             /// <summary>
             /// Built once, when the class is first used, from url, CUSTOMER and keyid.
@@ -359,8 +359,8 @@ namespace BELMEREL
             {
                 string token = "";
                 StringBuilder jsonRequest = new StringBuilder();
-                string phone = "13800000000";
-                string passWord = "YOUR_PASSWORD";
+                string phone = Environment.GetEnvironmentVariable("NK_PHONE") ?? "13800000000";
+                string passWord = Environment.GetEnvironmentVariable("NK_PASSWORD") ?? "YOUR_PASSWORD";
                 // md5 returns uppercase hex, and lowercasing it gives the 32-character lowercase
                 // form placed in the login body.
                 passWord = md5(passWord).ToLower();
@@ -1010,7 +1010,7 @@ namespace BELMEREL
             // fixed once the request starts.
             if (style == "YJ")
             {
-                string authorization = "YOUR_AUTHORIZATION";
+                string authorization = Environment.GetEnvironmentVariable("YJ_AUTHORIZATION") ?? "YOUR_AUTHORIZATION";
                 string headstr = "no-cache";
                 request.Headers.Add("Authorization", authorization);
                 request.Headers.Add("cache-control", headstr);
