@@ -483,7 +483,7 @@ namespace BELMEREL
             /// </summary>
             public static void CreateOrder(string Request1, string Request2, string Request3, string Request4)
             {
-                string toys = "83";
+                string fxCompanyId = "83";
                 string provider = "8508";
                 // Both tokens are fetched before the Request1 check, so these two calls happen
                 // even when no order is sent.
@@ -494,7 +494,7 @@ namespace BELMEREL
                 string CreatedDateTime = System.DateTime.Now.ToString("yyyyMMdd");
                 if (Request1 != "")
                 {
-                    //toys,providerId,带点为provider
+                    //fxCompanyId,providerId,带点为provider
 
                     StringBuilder jsonRequest = new StringBuilder();
 
@@ -547,7 +547,7 @@ namespace BELMEREL
                     jsonRequest.Append("\"voyage\":\"" + Request3 + "\"}");
 
 
-                    string strUrl = url + "/authContexts/" + Token + "/stubContexts/" + subToken + "/truck/candidateFxCompanies/" + toys + "/exportFxOrders/public";
+                    string strUrl = url + "/authContexts/" + Token + "/stubContexts/" + subToken + "/truck/candidateFxCompanies/" + fxCompanyId + "/exportFxOrders/public";
                     string strRes = CreatePostHttpResponse1(strUrl, jsonRequest.ToString(), "POST");   //接口返回值
                     Console.Write(strRes + "\n");
 
