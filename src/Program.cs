@@ -201,7 +201,7 @@ namespace BELMEREL
                     }
                     else if (tolls == "N")
                     {
-                        string Mothed = "出口海关放行"; ;
+                        string Mothed = "出口海关放行";
                         GetReponse(Mothed, Request1, Request2, Request3, Request4);
                     }
                     else
@@ -410,8 +410,6 @@ namespace BELMEREL
                 StringBuilder jsonRequest = new StringBuilder();
 
 
-                Encoding u8 = Encoding.UTF8;
-
                 jsonRequest.Append("{\"stubCompanyId\":\"" + stubCompanyId + "\"}");
 
                 string strUrl = url + "/authContexts/" + Token + "/stubContextsPublic";
@@ -491,7 +489,6 @@ namespace BELMEREL
                 string subToken = GetSubToke(Token, provider);
                 string _Request4 = "";
 
-                string CreatedDateTime = System.DateTime.Now.ToString("yyyyMMdd");
                 if (Request1 != "")
                 {
                     //fxCompanyId,providerId,带点为provider
@@ -953,8 +950,7 @@ namespace BELMEREL
         {
 
             string result = string.Empty;
-            HttpWebRequest request = null;
-            request = WebRequest.Create(url) as HttpWebRequest;
+            HttpWebRequest request = WebRequest.Create(url) as HttpWebRequest;
             // Version10 disables keep-alive, so each call opens a new connection.
             request.ProtocolVersion = HttpVersion.Version10;
             request.Method = method;
@@ -1000,8 +996,7 @@ namespace BELMEREL
         {
 
             string result = string.Empty;
-            HttpWebRequest request = null;
-            request = WebRequest.Create(url) as HttpWebRequest;
+            HttpWebRequest request = WebRequest.Create(url) as HttpWebRequest;
             request.ProtocolVersion = HttpVersion.Version10;
             request.Method = method;
             request.ContentType = "application/json;charset=utf-8";
