@@ -374,7 +374,7 @@ namespace BELMEREL
 
                 // The null and empty checks are done together: a null body becomes "" and is
                 // compared with "". An "N|" error text is not parsed, and the token stays "".
-                if ((strRes ?? "") != "".Trim() && !strRes.StartsWith("N|"))
+                if ((strRes ?? "") != "" && !strRes.StartsWith("N|"))
                 {
                     JObject jsonObject = JObject.Parse(strRes);
                     token = jsonObject["token"].ToString();  //获取token
@@ -416,7 +416,7 @@ namespace BELMEREL
 
                 string strRes = CreatePostHttpResponse1(strUrl, jsonRequest.ToString(), "POST");   //接口返回值
 
-                if ((strRes ?? "") != "".Trim() && !strRes.StartsWith("N|"))
+                if ((strRes ?? "") != "" && !strRes.StartsWith("N|"))
                 {
                     JObject jsonObject = JObject.Parse(strRes);
                     subToken = jsonObject["token"].ToString();  //获取token
@@ -590,22 +590,21 @@ namespace BELMEREL
             /// </summary>
             public static void JsonGetContainerSize(string strRes)
             {
-                string strRec = strRes;
                 string JsonStr1 = "";
                 string ContainerSize = "";
-                if ((strRec ?? "") != "".Trim())
+                if ((strRes ?? "") != "")
                 {
-                    JObject JsonObjectResult = JObject.Parse(strRec);
+                    JObject JsonObjectResult = JObject.Parse(strRes);
                     // The response must hold an "_embedded" object, because indexing a missing key
                     // returns null and ToString then throws.
                     string JsonStr = JsonObjectResult["_embedded"].ToString();
-                    if (JsonStr != "".Trim())
+                    if (JsonStr != "")
                     {
                         JObject JsonObjectResult1 = JObject.Parse(JsonStr);
                         JsonStr1 = JsonObjectResult1["containerSizeList"].ToString();
 
 
-                        if (JsonStr1 != "".Trim())
+                        if (JsonStr1 != "")
                         {
                             JArray JsonObjectContainer = (JArray)JsonConvert.DeserializeObject(JsonStr1);
                             // An empty list produces no script, not even the delete.
@@ -634,20 +633,19 @@ namespace BELMEREL
             /// </summary>
             public static void JsonGetContainerKind(string strRes)
             {
-                string strRec = strRes;
                 string JsonStr1 = "";
                 string ContainerKind = "";
-                if ((strRec ?? "") != "".Trim())
+                if ((strRes ?? "") != "")
                 {
-                    JObject JsonObjectResult = JObject.Parse(strRec);
+                    JObject JsonObjectResult = JObject.Parse(strRes);
                     string JsonStr = JsonObjectResult["_embedded"].ToString();
-                    if (JsonStr != "".Trim())
+                    if (JsonStr != "")
                     {
                         JObject JsonObjectResult1 = JObject.Parse(JsonStr);
                         JsonStr1 = JsonObjectResult1["containerKindList"].ToString();
 
 
-                        if (JsonStr1 != "".Trim())
+                        if (JsonStr1 != "")
                         {
                             JArray JsonObjectContainer = (JArray)JsonConvert.DeserializeObject(JsonStr1);
                             if (JsonObjectContainer.Count > 0)
@@ -676,18 +674,17 @@ namespace BELMEREL
             /// </summary>
             public string JsonGetFX(string strRes)
             {
-                string strRec = strRes;
                 string reStr = "N";
 
 
-                if ((strRec ?? "") != "".Trim())
+                if ((strRes ?? "") != "")
                 {
                     
-                    JObject JsonObjectResult = JObject.Parse(strRec);
+                    JObject JsonObjectResult = JObject.Parse(strRes);
                     // "id" is required. The other top-level fields are optional and default to "".
                     string id = JsonObjectResult["id"].ToString();
 
-                    if (id != "".Trim())
+                    if (id != "")
                     {
                         string status = ""; 
                         string vessel = ""; 
@@ -825,13 +822,12 @@ namespace BELMEREL
             /// <param name="strRes"></param>
             public static void JsonGetCompany(string strRes)
             {
-                string strRec = strRes;
                 string Companysql = "";
 
-                if ((strRec ?? "") != "".Trim())
+                if ((strRes ?? "") != "")
                 {
 
-                    JArray JsonObjectResult = (JArray)JsonConvert.DeserializeObject(strRec);
+                    JArray JsonObjectResult = (JArray)JsonConvert.DeserializeObject(strRes);
                     if (JsonObjectResult.Count > 0)
                     {
                         Companysql = Companysql + System.Environment.NewLine +  "delete from t_cfs_dc_company";
@@ -853,11 +849,10 @@ namespace BELMEREL
             /// </summary>
             public static void JsonGetFXCompany(string strRes)
             {
-                string strRec = strRes;
                 string Companysql = "";
-                if ((strRec ?? "") != "".Trim())
+                if ((strRes ?? "") != "")
                 {
-                    JArray JsonObjectResult = (JArray)JsonConvert.DeserializeObject(strRec);
+                    JArray JsonObjectResult = (JArray)JsonConvert.DeserializeObject(strRes);
 
                     if (JsonObjectResult.Count > 0)
                     {
