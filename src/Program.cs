@@ -921,10 +921,8 @@ namespace BELMEREL
             jsonRequest.Append("\"messageId\": " + "\"" + messageId + "\" "); jsonRequest.Append(" }]");
             jsonRequest.Append(" }");
 
-            string conStyle = "YJ";
-
             //获取api返回数据
-            string result = CreatePostHttpResponse(Url, jsonRequest.ToString(), "POST", conStyle);
+            string result = CreatePostHttpResponse(Url, jsonRequest.ToString(), "POST", "YJ");
             return result;
         }
 
@@ -1001,9 +999,8 @@ namespace BELMEREL
             if (style == "YJ")
             {
                 string authorization = Environment.GetEnvironmentVariable("YJ_AUTHORIZATION") ?? "YOUR_AUTHORIZATION";
-                string headstr = "no-cache";
                 request.Headers.Add("Authorization", authorization);
-                request.Headers.Add("cache-control", headstr);
+                request.Headers.Add("cache-control", "no-cache");
             }
             try
             {
